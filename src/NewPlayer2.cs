@@ -1,0 +1,160 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class NewPlayer2 : MonoBehaviour {
+  public Camera cam2D;
+  public Camera cam3D;
+  public Camera cam;
+  public static bool d3 = false;
+  float mt;
+  public static int mali;
+  float zmult = 9.5f;
+  float amult = 10f;
+  bool touching;
+  Touch touch;
+  Touch touch1;
+  Rigidbody body;
+  Rigidbody pbody;
+  float nacc;
+  GameObject puck;
+  LinkedList<Vector2> positions;
+  Vector3 t;
+  Vector3 t1;
+  float ft;
+
+  float yFloor = 1.56f;
+  float bx1 = -1.224f;
+  float bx2 = 1.224f;
+  float bz1 = 1.683f;
+  float bz2 = 6.324f;
+
+  void Start() {
+    amult = zmult + mali * 1.5f;
+    positions = new LinkedList<Vector2>();
+    puck = GameObject.Find("Puck01");
+    pbody = puck.GetComponent<Rigidbody>();
+    body = transform.GetComponent<Rigidbody>();
+    positions.AddFirst(new Vector2(transform.position.x, transform.position.z));
+    
+    d3 = false;
+    cam = cam2D;
+  }
+
+  void FixedUpdate() {
+    List<Touch> touches = new List<Touch>();
+    touches = new List<Touch>(Input.touches);
+
+    if (Time.time > ft + 0.1f) {
+      positions.RemoveLast();
+      ft = Time.time;
+    }
+
+    if (touches.Count > 0) {
+      bool b = false;
+      touch = touches[0];
+      Debug.Log(touch.position.y);
+      if (touch.position.y > Screen.height / 2) {
+        b = true;
+      }
+      if (!b && touches.Count > 1) {
+        touch = touches[1];
+        if (touch.position.y > Screen.height / 2) {
+          b = true;
+        }
+      }
+
+      if (b) {
+        if (touching) {
+          Vector2 firstPos = positions.First.Value;
+          if (positions.Count > 2) {
+            positions.RemoveLast();
+          }
+          nacc = nacc - (nacc > 1f ? 0.5f : 0);
+
+          t1 = t;
+          t = new Vector3(touch.position.x, cam.pixelHeight - touch.position.y, cam.transform.position.y - yFloor);
+          t = Camera.main.ScreenToWorldPoint(t);
+          t.x *= 1.2f;
+          t.z = 1.6f + (2.8f - t.z) * (NewPlayer1.d3 ? 4 : 1);
+
+          float x = t.x - t1.x;
+          float y = t.z - t1.z;
+          touch1 = touch;
+
+          float if1 = x / 3;
+          float if2 = y / 3;
+
+          for(int i = 1; i <= 3; i++) {
+            float new_x = body.position.x + if1;
+            float new_y = body.position.z + if2;
+
+            float d = Vector2.Distance(new Vector2(new_x, new_y), new Vector2(pbody.position.x, pbody.position.z));
+            if(new_x > bx1 + 0.15f || x >= 0) {
+            if(new_x < bx2 - 0.15f || x <= 0) {
+            if(new_y > (bz2 + bz1) / 2 - 0.15f || y >= 0) {
+            if(new_y < bz2 - 0.15f || y <= 0) {
+              body.position = new Vector3(new_x, 1.66f, new_y);
+            }}}}
+            if(d < 0.25f) {
+              Vector2 a = new Vector2(transform.position.x, transform.position.z);
+              float square = Mathf.Abs(Vector2.Distance(a, firstPos));
+
+              Vector2 z = new Vector2(a.x - firstPos.x, a.y - firstPos.y);
+              Vector2 w = new Vector2(pbody.position.x - firstPos.x, pbody.position.z - firstPos.y);
+              Vector2 f = Vector2.Scale(z, w);
+
+              float px_new = pbody.position.x + if1 * 1.5f;
+              float py_new = pbody.position.z + if2 * 1.5f;
+              if(px_new > bx1 + 0.15f || x >= 0) {
+              if(px_new < bx2 - 0.15f || x <= 0) {
+              if(py_new < bz2 - 0.15f || y >= 0) {
+                pbody.position = new Vector3(pbody.position.x + if1 * 3, 1.66f, pbody.position.z + if2 * 3);
+              }}}
+              
+              pbody.AddForce(f.x * amult * Time.deltaTime * square * (pbody.position.x < firstPos.x ? -1 : 1), 0, f.y * Time.deltaTime * amult * square * (pbody.position.z < firstPos.y ? -1.25f : 1.25f));
+
+              if (Time.time > mt + 1.5f) {
+                puck.GetComponent<Puck>().MalletChoc();
+                mt = Time.time;
+              }
+              break;
+            }
+          }
+        }
+        else {
+          t = new Vector3(touch.position.x, cam.pixelHeight - touch.position.y, cam.transform.position.y - yFloor);
+          t = Camera.main.ScreenToWorldPoint(t);
+          t.x *= 1.2f;
+          t.z = 1.6f + (2.8f - t.z) * (NewPlayer1.d3 ? 4 : 1);
+          touch1 = touch;
+          touching = true;
+          nacc = 2.5f;
+        }
+      }
+      else {
+        touching = false;
+      }
+    }
+    else {
+      touching = false;
+    }
+
+    positions.AddFirst(new Vector2(transform.position.x, transform.position.z));
+    transform.rotation = Quaternion.Euler(new Vector3(0f, transform.eulerAngles.y, 0f));
+  }
+
+  public void SetD3(bool d) {
+    d3 = d;
+    if (d3) {
+      cam3D.gameObject.SetActive(true);
+      cam2D.gameObject.SetActive(false);
+      cam = cam3D;
+    }
+    else {
+      cam3D.gameObject.SetActive(false);
+      cam2D.gameObject.SetActive(true);
+      cam = cam2D;
+    }
+  }
+}
