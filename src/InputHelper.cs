@@ -12,7 +12,8 @@ public class InputHelper : MonoBehaviour
     public static List<Touch> GetTouches()
     {
         List<Touch> tempTouchList = new List<Touch>();
-        lastFakeTouch = new TouchCreator();
+        if (lastFakeTouch == null)
+            lastFakeTouch = new TouchCreator();
 
         if (Input.GetMouseButtonDown(0))
         {
