@@ -38,11 +38,12 @@ public static class Program
                         Frame();
                     break;
                 case "click":
-                    Button button = Find(words[1])?.GetComponent<Button>();
+                    GameObject clicked = Find(words[1]);
+                    Button button = clicked?.GetComponent<Button>();
                     if (button != null && button.interactable)
                         button.onClick.Invoke();
-                    else if (button != null)
-                        Console.WriteLine(words[1] + " is not interactable");
+                    else if (clicked != null)
+                        Console.WriteLine(words[1] + " cannot be clicked");
                     break;
                 case "touch":
                     Touch(words.Skip(1).Select(Number).ToArray());
@@ -54,9 +55,12 @@ public static class Program
                     break;
                 case "hit":
                     GameObject gameObject = Find(words[1]);
-                    Collider other = Find(words[2])?.GetComponent<Collider>();
+                    GameObject otherObject = Find(words[2]);
+                    Collider other = otherObject?.GetComponent<Collider>();
                     if (gameObject != null && other != null)
                         Engine.Contact(gameObject, other);
+                    else if (otherObject != null)
+                        Console.WriteLine(words[2] + " has no collider");
                     break;
                 case "put":
                     GameObject moved = Find(words[1]);

@@ -15,8 +15,7 @@ public class MatchTests
         Game.nplayer = 1;
         Game.itable = 2;
         NewPlayer1.mali = 1;
-        Play.Open("airtable");
-        string log = Play.Run("put Puck01 0 1.66 5", "wait 2");
+        string log = Play.Log(() => Play.Open("airtable")) + Play.Run("put Puck01 0 1.66 5", "wait 2");
         Assert.Equal(new[] { 2 }, Enumerable.Range(0, 6).Where(i => Game.tables[i].activeSelf));
         Assert.True(Game.Colls[1].activeSelf && !Game.Colls[0].activeSelf);
         Assert.Equal(new[] { false, true, false, false }, Game.MP1.Select(m => m.activeSelf));

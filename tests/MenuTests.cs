@@ -14,11 +14,12 @@ public class MenuTests
     [Fact]
     public void MenuOpensWithButtonsSlidInAndAsksForARatingOnce()
     {
-        Play.Open("tables");
-        store.SetValue(null, null);
-        PlayerPrefs.SetInt("score", 5);
-        PlayerPrefs.SetInt("air.fv", 1);
-        string log = Play.Run("wait 1.5");
+        string log = Play.Log(() => Play.Open("tables", () =>
+        {
+            store.SetValue(null, null);
+            PlayerPrefs.SetInt("score", 5);
+            PlayerPrefs.SetInt("air.fv", 1);
+        })) + Play.Run("wait 1.5");
         Controller c = Play.Get<Controller>("Controller");
         Assert.Equal(1, c.mstep);
         Assert.All(c.mbuttons.Take(4), b => Assert.True(b.activeSelf && b.GetComponent<RectTransform>().anchoredPosition.x > -5));
@@ -30,8 +31,7 @@ public class MenuTests
         Assert.Contains("OnInitialized: PASS", log);
         Assert.Contains("rate the game", log);
         Assert.Equal(1, PlayerPrefs.GetInt("rated", 0));
-        Engine.Load("tables");
-        Assert.DoesNotContain("rate the game", Play.Run("wait 0.02"));
+        Assert.DoesNotContain("rate the game", Play.Log(() => Engine.Load("tables")));
     }
 
     [Fact]
@@ -128,10 +128,9 @@ public class MenuTests
     {
         Play.Open("tables");
         store.SetValue(null, null);
-        Purchaser purchaser = Play.Get<Purchaser>("Purchaser");
-        Assert.Contains("RestorePurchases FAIL. Not initialized.", Play.Log(purchaser.RestorePurchases));
-        Play.Run("wait 0.02");
         Controller c = Play.Get<Controller>("Controller");
+        Assert.Contains("RestorePurchases FAIL. Not initialized.", Play.Log(c.Button5));
+        Play.Get<Purchaser>("Purchaser").InitializePurchasing();
         Assert.Contains("Not supported on this platform. Current = LinuxPlayer", Play.Log(c.Button5));
         Application.platform = RuntimePlatform.IPhonePlayer;
         try

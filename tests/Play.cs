@@ -9,12 +9,13 @@ using Xunit;
 // Plays the game as example/ does: its scenes, its commands, the engine stand-in's frames.
 static class Play
 {
-    // A new run of the game at that scene; a test may set prefs before the first frame.
-    public static void Open(string scene)
+    // A new run of the game at that scene, with the prefs that the setup saves.
+    public static void Open(string scene, Action setup = null)
     {
         Program.Run("release");
         Input.mouseReleased = false;
         PlayerPrefs.DeleteAll();
+        setup?.Invoke();
         Time.time = 0;
         Scenes.Register();
         Engine.Load(scene);
@@ -28,14 +29,14 @@ static class Play
         return Get<Controller>("Controller");
     }
 
-    // A match under way: the puck placed, the mallet sound free to play. Returns its log.
-    public static string Match(int nplayer, int level = 0, int mali = 0)
+    // A match under way: the puck placed, the mallet sound free to play.
+    public static void Match(int nplayer, int level = 0, int mali = 0)
     {
         Game.nplayer = nplayer;
         Game.level = level;
         NewPlayer1.mali = NewPlayer2.mali = mali;
         Open("airtable");
-        return Run("wait 2");
+        Run("wait 2");
     }
 
     // Runs the example's commands and returns what they logged.

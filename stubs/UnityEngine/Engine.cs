@@ -15,22 +15,22 @@ namespace UnityEngine
         public static string scene;
         internal static string next;
 
-        // The scene's objects are dropped; the scripts' static fields carry over.
+        // The scene's objects are dropped, the scripts' static fields carry over, and the new
+        // scene wakes before any input comes.
         public static void Load(string name)
         {
             objects.Clear();
             scene = name;
             next = null;
             builders[name]();
+            Wake();
         }
 
-        // Awake, then Start, once before a behaviour's first frame; then FixedUpdate and Update;
-        // then the bodies move.
+        // The behaviours that became active wake first; then FixedUpdate and Update; then the bodies move.
         public static void Frame()
         {
             Time.time += Time.deltaTime;
-            Call("Awake", b => !b.awoken, b => b.awoken = true);
-            Call("Start", b => b.awoken && !b.started, b => b.started = true);
+            Wake();
             Call("FixedUpdate", b => b.started, b => { });
             Call("Update", b => b.started, b => { });
             foreach (Rigidbody body in objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(b => b != null).ToList())
@@ -48,6 +48,13 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
                 Send(behaviour, "OnCollisionEnter", new Collision(other));
+        }
+
+        // Awake, then Start, once before a behaviour's first frame; all the Awakes before the Starts.
+        static void Wake()
+        {
+            Call("Awake", b => !b.awoken, b => b.awoken = true);
+            Call("Start", b => b.awoken && !b.started, b => b.started = true);
         }
 
         static void Call(string message, Func<MonoBehaviour, bool> due, Action<MonoBehaviour> mark)
