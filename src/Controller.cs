@@ -898,7 +898,7 @@ public class Controller : MonoBehaviour
             UnityEngine.Social.ShowLeaderboardUI();
             st = Time.time;
         }
-        if (mstep == 2 || mstep == 3)
+        if (mstep == 2)
         {
             left.SetActive(true);
             right.SetActive(true);

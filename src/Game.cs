@@ -165,6 +165,7 @@ public class Game : MonoBehaviour {
     public void goalNext(bool player)
     {
         puck.GetComponent<Puck>().GoalChoc();
+        this.player = !player;
         if (player == false)
             sc1++;
         else

@@ -36,7 +36,7 @@ public class MalletDevice : MonoBehaviour {
                 float tx = 0;
                 float tz = 0;
                 float difx = puck.position.x - transform.position.x;
-                if (difx <0.01)
+                if (Mathf.Abs(difx) < 0.01)
                     body.velocity = Vector3.zero;
                 float difz = puck.position.z - transform.position.z;
                 float dist = Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(pbody.position.x, pbody.position.z));
@@ -58,7 +58,7 @@ public class MalletDevice : MonoBehaviour {
                     }
                     if (difx < -0.01f)
                     {
-                        tx = amult * difx / 8 * Random.Range(0.5f, 1.9f);
+                        tx = -amult * difx / 8 * Random.Range(0.5f, 1.9f);
                     }
                     tz = (bz2 - transform.position.z) * amult * Random.Range(1,2.9f);
                     tz = (tz > 10) ? tz : 0;

@@ -36,6 +36,7 @@ public class MalletPlayer1 : MonoBehaviour
         tempTouchList = new List<Touch>(Input.touches);
         if (tempTouchList.Count == 0)
         {
+            touching = false;
             return;
         }
         bool input = false;

@@ -193,6 +193,8 @@ public class NewPlayer1 : MonoBehaviour
         }
         }
 
+        if (positions.Count > 2)
+            positions.RemoveLast();
         positions.AddFirst(new Vector2(transform.position.x, transform.position.z));
         transform.rotation = Quaternion.Euler(new Vector3(0, transform.eulerAngles.y, 0));
 

@@ -108,7 +108,7 @@ public class NewPlayer2 : MonoBehaviour {
               float py_new = pbody.position.z + if2 * 1.5f;
               if(px_new > bx1 + 0.15f || x >= 0) {
               if(px_new < bx2 - 0.15f || x <= 0) {
-              if(py_new < bz2 - 0.15f || y >= 0) {
+              if(py_new < bz2 - 0.15f || y <= 0) {
                 pbody.position = new Vector3(pbody.position.x + if1 * 3, 1.66f, pbody.position.z + if2 * 3);
               }}}
               
@@ -140,6 +140,9 @@ public class NewPlayer2 : MonoBehaviour {
       touching = false;
     }
 
+    if (positions.Count > 2) {
+      positions.RemoveLast();
+    }
     positions.AddFirst(new Vector2(transform.position.x, transform.position.z));
     transform.rotation = Quaternion.Euler(new Vector3(0f, transform.eulerAngles.y, 0f));
   }

@@ -31,6 +31,7 @@ public class Puck : MonoBehaviour {
   }
 
   public void Reset(bool player) {
+    t = 0;
     gameObject.GetComponent<Rigidbody>().velocity = Vector3.zero;
     transform.position = new Vector3(0, 1.69f, player ? z1 : z2);
     transform.rotation = Quaternion.Euler(0f, 0f, 0f);

@@ -45,6 +45,11 @@ public class MatchTests
         Assert.True(Play.At("M0").z > 2.2f);
         Assert.True(Play.At("Puck01").z > 3.2f);
         Assert.Single(Regex.Matches(log, "sound: malletChoc"));
+        // A push after a second held aside comes from the mallet's last frames alone.
+        Play.Match(1);
+        Play.Run("put Puck01 0.7 1.66 3.2", "touch 240 100", "wait 0.02", "touch 340 100", "wait 1", "touch 340 130", "wait 0.02", "touch 340 134", "wait 0.02");
+        Assert.True(Play.At("Puck01").z > 3.2f);
+        Assert.Equal(0f, Play.Get<Rigidbody>("Puck01").velocity.x, 3);
     }
 
     [Fact]
@@ -70,19 +75,22 @@ public class MatchTests
         float z = Play.At("M0").z;
         Play.Run("release", "touch 240 700", "wait 0.04", "touch 240 600", "wait 0.04");
         Assert.Equal(z, Play.At("M0").z);
+        Play.Run("release", "wait 0.02", "put P2M0 0 1.66 6", "put Puck01 0 1.66 6.2", "touch 240 100 240 700", "wait 0.02", "touch 240 100 240 720", "wait 0.02");
+        Assert.True(Play.At("P2M0").z > 6 && Play.At("Puck01").z < 6.2f + 0.01f);
     }
 
     [Fact]
     public void DeviceChasesHarderAtHigherLevelsAndGoesBack()
     {
-        float Chase(int level)
+        float Chase(int level, string puck = "0.5 1.66 5", string wait = "0.02")
         {
             Play.Match(1, level);
-            Play.Run("put Puck01 0.5 1.66 5", "wait 0.02");
+            Play.Run("put Puck01 " + puck, "wait " + wait);
             return Play.At("MD").x;
         }
         float novice = Chase(0);
         Assert.True(novice > 0 && Chase(2) > novice);
+        Assert.Equal(-Chase(0, "0.5 1.66 6.2", "0.04"), Chase(0, "-0.5 1.66 6.2", "0.04"), 3);
         Play.Match(1);
         Play.Run("put MD 0.6 1.66 5.5", "wait 0.5");
         Assert.True(Distance(Play.At("MD"), 0, 6.1f) < 0.08f);
@@ -102,9 +110,10 @@ public class MatchTests
         Play.Run("wait 1");
         Assert.Equal("1 - 0", Game.scoreText.text);
         Assert.False(Game.goal.activeSelf);
-        Assert.Equal(3.2f, Play.At("Puck01").z, 3);
+        Assert.Equal(4.85f, Play.At("Puck01").z, 3);
         Play.Run("hit GoalPlayer Puck01", "wait 2");
         Assert.Equal("1 - 1", Game.scoreText.text);
+        Assert.Equal(3.2f, Play.At("Puck01").z, 3);
     }
 
     [Fact]

@@ -77,15 +77,15 @@ public class MenuTests
         Play.Run("click TwoPlayers", "wait 1.1");
         Assert.Equal(3, c.mstep);
         Assert.Equal(2, Game.nplayer);
-        Play.Run("click Mallet1");
+        Play.Run("click Mallet4");
         Assert.False(c.mains[4].activeSelf);
         Play.Run("wait 1.6");
         Assert.True(c.mains[4].activeSelf);
         Assert.Equal("Player 2", c.TPlayer.text);
-        Play.Run("click Mallet4", "wait 0.02");
+        Play.Run("click Mallet1", "wait 0.02");
         Assert.Equal("airtable", Engine.scene);
-        Assert.Equal(0, NewPlayer1.mali);
-        Assert.Equal(3, NewPlayer2.mali);
+        Assert.Equal(3, NewPlayer1.mali);
+        Assert.Equal(0, NewPlayer2.mali);
     }
 
     [Fact]
