@@ -113,7 +113,7 @@ public class NewPlayer1 : MonoBehaviour
         else
         if (touching)
         {
-            Vector2 l = positions.Last.Value;
+            Vector2 lastPos = positions.Last.Value;
 
             nacc -= (nacc > 1f) ? 0.5f : 0;
 
@@ -152,10 +152,10 @@ public class NewPlayer1 : MonoBehaviour
                 if (dist < 0.25f)
                 {
                     Vector2 a = new Vector2(transform.position.x, transform.position.z);
-                    float Ds = Mathf.Abs(Vector2.Distance(a, l));
-                    Vector2 Ldir = new Vector2(a.x - l.x, a.y - l.y);
-                    Vector2 Eldir = new Vector2(pbody.position.x - l.x, pbody.position.z - l.y);
-                    Vector2 lda = Vector2.Scale(Ldir, Eldir);                                        
+                    float moved = Mathf.Abs(Vector2.Distance(a, lastPos));
+                    Vector2 malletDir = new Vector2(a.x - lastPos.x, a.y - lastPos.y);
+                    Vector2 puckDir = new Vector2(pbody.position.x - lastPos.x, pbody.position.z - lastPos.y);
+                    Vector2 push = Vector2.Scale(malletDir, puckDir);                                        
                     float posx=pbody.position.x + sx*1.5f;
                     float posz=pbody.position.z + sz * 1.5f;
                     if (posx > bx1 + 0.15f || dx >= 0)
@@ -168,7 +168,7 @@ public class NewPlayer1 : MonoBehaviour
                             }
                         }
                     }
-                    pbody.AddForce(Mathf.Abs(lda.x) * amult * Ds * (dx < 0 ? -1 : 1), 0, Mathf.Abs(lda.y) * amult * Ds * (dz < 0 ? -1.25f : 1.25f));
+                    pbody.AddForce(Mathf.Abs(push.x) * amult * moved * (dx < 0 ? -1 : 1), 0, Mathf.Abs(push.y) * amult * moved * (dz < 0 ? -1.25f : 1.25f));
                     if (Time.time > mt + 1.5f)
                     {
                         puck.GetComponent<Puck>().MalletChoc();

@@ -51,20 +51,20 @@ public class NewPlayer2 : MonoBehaviour {
     }
 
     if (touches.Count > 0) {
-      bool b = false;
+      bool input = false;
       touch = touches[0];
       Debug.Log(touch.position.y);
       if (touch.position.y > Screen.height / 2) {
-        b = true;
+        input = true;
       }
-      if (!b && touches.Count > 1) {
+      if (!input && touches.Count > 1) {
         touch = touches[1];
         if (touch.position.y > Screen.height / 2) {
-          b = true;
+          input = true;
         }
       }
 
-      if (b) {
+      if (input) {
         if (touching) {
           Vector2 firstPos = positions.First.Value;
           if (positions.Count > 2) {
@@ -78,41 +78,41 @@ public class NewPlayer2 : MonoBehaviour {
           t.x *= 1.2f;
           t.z = 1.6f + (2.8f - t.z) * (NewPlayer1.d3 ? 4 : 1);
 
-          float x = t.x - t1.x;
-          float y = t.z - t1.z;
+          float dx = t.x - t1.x;
+          float dz = t.z - t1.z;
           touch1 = touch;
 
-          float if1 = x / 3;
-          float if2 = y / 3;
+          float sx = dx / 3;
+          float sz = dz / 3;
 
           for(int i = 1; i <= 3; i++) {
-            float new_x = body.position.x + if1;
-            float new_y = body.position.z + if2;
+            float rx = body.position.x + sx;
+            float rz = body.position.z + sz;
 
-            float d = Vector2.Distance(new Vector2(new_x, new_y), new Vector2(pbody.position.x, pbody.position.z));
-            if(new_x > bx1 + 0.15f || x >= 0) {
-            if(new_x < bx2 - 0.15f || x <= 0) {
-            if(new_y > (bz2 + bz1) / 2 - 0.15f || y >= 0) {
-            if(new_y < bz2 - 0.15f || y <= 0) {
-              body.position = new Vector3(new_x, 1.66f, new_y);
+            float dist = Vector2.Distance(new Vector2(rx, rz), new Vector2(pbody.position.x, pbody.position.z));
+            if(rx > bx1 + 0.15f || dx >= 0) {
+            if(rx < bx2 - 0.15f || dx <= 0) {
+            if(rz > (bz2 + bz1) / 2 - 0.15f || dz >= 0) {
+            if(rz < bz2 - 0.15f || dz <= 0) {
+              body.position = new Vector3(rx, 1.66f, rz);
             }}}}
-            if(d < 0.25f) {
+            if(dist < 0.25f) {
               Vector2 a = new Vector2(transform.position.x, transform.position.z);
-              float square = Mathf.Abs(Vector2.Distance(a, firstPos));
+              float moved = Mathf.Abs(Vector2.Distance(a, firstPos));
 
-              Vector2 z = new Vector2(a.x - firstPos.x, a.y - firstPos.y);
-              Vector2 w = new Vector2(pbody.position.x - firstPos.x, pbody.position.z - firstPos.y);
-              Vector2 f = Vector2.Scale(z, w);
+              Vector2 malletDir = new Vector2(a.x - firstPos.x, a.y - firstPos.y);
+              Vector2 puckDir = new Vector2(pbody.position.x - firstPos.x, pbody.position.z - firstPos.y);
+              Vector2 push = Vector2.Scale(malletDir, puckDir);
 
-              float px_new = pbody.position.x + if1 * 1.5f;
-              float py_new = pbody.position.z + if2 * 1.5f;
-              if(px_new > bx1 + 0.15f || x >= 0) {
-              if(px_new < bx2 - 0.15f || x <= 0) {
-              if(py_new < bz2 - 0.15f || y <= 0) {
-                pbody.position = new Vector3(pbody.position.x + if1 * 3, 1.66f, pbody.position.z + if2 * 3);
+              float posx = pbody.position.x + sx * 1.5f;
+              float posz = pbody.position.z + sz * 1.5f;
+              if(posx > bx1 + 0.15f || dx >= 0) {
+              if(posx < bx2 - 0.15f || dx <= 0) {
+              if(posz < bz2 - 0.15f || dz <= 0) {
+                pbody.position = new Vector3(pbody.position.x + sx * 3, 1.66f, pbody.position.z + sz * 3);
               }}}
               
-              pbody.AddForce(f.x * amult * Time.deltaTime * square * (pbody.position.x < firstPos.x ? -1 : 1), 0, f.y * Time.deltaTime * amult * square * (pbody.position.z < firstPos.y ? -1.25f : 1.25f));
+              pbody.AddForce(push.x * amult * Time.deltaTime * moved * (pbody.position.x < firstPos.x ? -1 : 1), 0, push.y * Time.deltaTime * amult * moved * (pbody.position.z < firstPos.y ? -1.25f : 1.25f));
 
               if (Time.time > mt + 1.5f) {
                 puck.GetComponent<Puck>().MalletChoc();
