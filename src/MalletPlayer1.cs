@@ -32,8 +32,7 @@ public class MalletPlayer1 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        List<Touch> tempTouchList = new List<Touch>();
-        tempTouchList = new List<Touch>(Input.touches);
+        List<Touch> tempTouchList = new List<Touch>(Input.touches);
         if (tempTouchList.Count == 0)
         {
             touching = false;

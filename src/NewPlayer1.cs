@@ -78,8 +78,7 @@ public class NewPlayer1 : MonoBehaviour
     
     public void FixedUpdate()
     {
-        List<Touch> tempTouchList = new List<Touch>();
-        tempTouchList = new List<Touch>(Input.touches);
+        List<Touch> tempTouchList = new List<Touch>(Input.touches);
 
         if (Time.time > ft + 0.1f)
         {

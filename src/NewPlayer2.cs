@@ -42,8 +42,7 @@ public class NewPlayer2 : MonoBehaviour {
   }
 
   void FixedUpdate() {
-    List<Touch> touches = new List<Touch>();
-    touches = new List<Touch>(Input.touches);
+    List<Touch> touches = new List<Touch>(Input.touches);
 
     if (Time.time > ft + 0.1f) {
       positions.RemoveLast();
