@@ -126,10 +126,10 @@ public class MalletDevice : MonoBehaviour {
         }
         else
         {
-                float vz = -transform.position.x;
-                float vx = mz-transform.position.z;
-                float px = vz*amult;
-                float pz = vx*amult;
+                float vx = -transform.position.x;
+                float vz = mz-transform.position.z;
+                float px = vx*amult;
+                float pz = vz*amult;
                 if (Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(0, mz)) < 0.08f)
                     body.velocity = Vector3.zero;
                 else

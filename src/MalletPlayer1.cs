@@ -75,7 +75,7 @@ public class MalletPlayer1 : MonoBehaviour
             float px = vt.x - vg.x;
             float pz = vt.z - vg.z;
             float dist = Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(pbody.position.x, pbody.position.z));
-            Vector3 Pos1 = new Vector3(px, 0, pz) * 2000f;
+            Vector3 force = new Vector3(px, 0, pz) * 2000f;
 
             touch1 = touch;
             
@@ -93,7 +93,7 @@ public class MalletPlayer1 : MonoBehaviour
                     else
                         Debug.Log("********************" + rx + "  " + rz);
                     if (!(pz > 0 && body.position.z > (bz1 + bz2) / 2))
-                        body.AddForce(Pos1);
+                        body.AddForce(force);
                 }
                 else
                 {
@@ -103,7 +103,7 @@ public class MalletPlayer1 : MonoBehaviour
                    if (pz>0 && body.position.z>(bz1 + bz2) / 2)
                         Debug.Log("--------------" + body.position.z);
                    else
-                        body.AddForce(Pos1);
+                        body.AddForce(force);
                 }
             }
             else
